@@ -37,6 +37,12 @@ namespace PMod.Debug
             };
         }
 
+        // Called by the engine every frame.
+        private void Update()
+        {
+            foreach (var pair in hotkeyHandlers) { if (Input.GetKeyDown(pair.Key)) { pair.Value(); } }
+        }
+
         public static Transform movedTransform { get; set;}
 
         // Debug Utilities ==============================================================
