@@ -95,11 +95,7 @@ namespace PMod.Debug
                 case DEBUG_MODE.MOVE_TRANSFORM: MoveTransform(dist, 0f, 0f); break;
                 case DEBUG_MODE.MOVE_DIMS: UpdateDims(1, 0); break;
                 case DEBUG_MODE.MOVE_COORDS: UpdateCoords(1, 0); break;
-                case DEBUG_MODE.CHEATS:
-                    GlobalWork gWork = GlobalWork.Instance;
-                    GlobalManager gMan = GlobalManager.Instance;
-                    gMan.gYm_GameSetTime(0);
-                    break;
+                case DEBUG_MODE.CHEATS: GlobalManager.Instance.gYm_GameSetTime(0); break;
             }
         }
 
@@ -135,19 +131,7 @@ namespace PMod.Debug
                 case DEBUG_MODE.MOVE_TRANSFORM: MoveTransform(0f, -dist, 0f); break;
                 case DEBUG_MODE.MOVE_DIMS: UpdateDims(0, -1); break;
                 case DEBUG_MODE.MOVE_COORDS: UpdateCoords(0, -1); break;
-                case DEBUG_MODE.CHEATS:
-                    Vector3 oldPos = new Vector3();
-                    Vector3 oldVel = new Vector3();
-                    SimulationNativeMethods.GetKatamariTranslation(
-                        simulationID: 0,
-                        outX: out oldPos.x,
-                        outY: out oldPos.y,
-                        outZ: out oldPos.z,
-                        outVX: out oldVel.x,
-                        outVY: out oldVel.y,
-                        outVZ: out oldVel.z);
-                    SimulationNativeMethods.SetKatamariTranslation(0, 0f, 0f, 0f);
-                    break;
+                case DEBUG_MODE.CHEATS: SimulationNativeMethods.SetKatamariTranslation(0, 0f, 0f, 0f); break;
             }
         }
 

@@ -285,8 +285,7 @@ namespace PMod.Gameplay
 
         public bool RecordCurrentRun()
         {
-            bool recordCompleted = ilStatsManager.RecordCurrentRun();
-            return recordCompleted;
+            return ilStatsManager.RecordCurrentRun();
         }
     }
 
